@@ -27,6 +27,13 @@ namespace UART_charger
         }
 
         /// <summary>
+        /// The picker at start: the communicator hands on the form it belongs to.
+        /// </summary>
+        public COMPortSelection(Communicator communicator) : this(communicator.backup)
+        {
+        }
+
+        /// <summary>
         /// Load of the form.
         /// </summary>
         private void COMPortSelection_Load(object sender, EventArgs e)
@@ -138,7 +145,8 @@ namespace UART_charger
 
         private void COMPortSelection_Shown(object sender, EventArgs e)
         {
-            this.refreshCombobox();
+            // Queued, so that Show returns before the scan: Mono raises Shown inside Show.
+            this.BeginInvoke(new MethodInvoker(this.refreshCombobox));
         }
     }
 }

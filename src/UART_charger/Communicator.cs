@@ -27,6 +27,19 @@ namespace UART_charger
         public event receiveStatusEventHandler receiveStatusChanged;
 
         /// <summary>
+        /// The form this communicator belongs to, so that the port picker can reach it.
+        /// </summary>
+        public MainForm backup;
+
+        /// <summary>
+        /// True when the port is already open.
+        /// </summary>
+        public bool comAlreadyConnected
+        {
+            get { return isCurrentPortOpen(); }
+        }
+
+        /// <summary>
         /// Indicates whether the charger is currently signaling. Is neccessary for stopping and running.
         /// </summary>
         public enum ReceiveStatus

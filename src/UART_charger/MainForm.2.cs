@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using LiveCharts;
 using LiveCharts.Wpf;
 using LiveCharts.Configurations;
-using LiveCharts.Defaults;
 using LiveCharts.Geared;
 using System.Threading;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO.Ports;
 using LiveCharts;
-using LiveCharts.Defaults;
 using LiveCharts.Geared;
 using LiveCharts.Configurations;
 using LiveCharts.Wpf;

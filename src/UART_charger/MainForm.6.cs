@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using LiveCharts;
 using LiveCharts.Wpf;
 using System.IO;
-using LiveCharts.Dtos;
-using LiveCharts.Defaults;
 using UART_charger;
 using System.Drawing.Printing;
 using System.Runtime;

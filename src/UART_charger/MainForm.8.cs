@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using INIFileParser;
 using LiveCharts;
 using LiveCharts.Configurations;
 using LiveCharts.WinForms;
@@ -93,10 +92,10 @@ namespace UART_charger
                 panel4.Hide();
                 // Span and position are both set. The span alone would leave the panel in its old
                 // cell, growing right and down past the grid edge.
-                this.tableLayoutPanel1.SetColumnSpan(panel1, 2);
-                this.tableLayoutPanel1.SetRowSpan(panel1, 2);
-                this.tableLayoutPanel1.SetColumn(panel1, 0);
-                this.tableLayoutPanel1.SetRow(panel1, 0);
+                this.tableLayoutPanelTotal.SetColumnSpan(panel1, 2);
+                this.tableLayoutPanelTotal.SetRowSpan(panel1, 2);
+                this.tableLayoutPanelTotal.SetColumn(panel1, 0);
+                this.tableLayoutPanelTotal.SetRow(panel1, 0);
                 B1isLarge = true;
                 if (this.backgroundIsStandard)
                 {
@@ -134,11 +133,11 @@ namespace UART_charger
                 panel2.Show();
                 panel3.Show();
                 panel4.Show();
-                this.tableLayoutPanel1.SetColumnSpan(panel1, 1);
-                this.tableLayoutPanel1.SetRowSpan(panel1, 1);
+                this.tableLayoutPanelTotal.SetColumnSpan(panel1, 1);
+                this.tableLayoutPanelTotal.SetRowSpan(panel1, 1);
                 // Slot 1's home cell is column 0, row 0.
-                this.tableLayoutPanel1.SetColumn(panel1, 0);
-                this.tableLayoutPanel1.SetRow(panel1, 0);
+                this.tableLayoutPanelTotal.SetColumn(panel1, 0);
+                this.tableLayoutPanelTotal.SetRow(panel1, 0);
                 B1isLarge = false;
                 // All four icons are reset to the maximize image so every slot shows the same
                 // state after shrinking.
@@ -187,12 +186,12 @@ namespace UART_charger
                 panel1.Hide();
                 panel3.Hide();
                 panel4.Hide();
-                tableLayoutPanel1.SetColumnSpan(panel2, 2);
-                tableLayoutPanel1.SetRowSpan(panel2, 2);
+                tableLayoutPanelTotal.SetColumnSpan(panel2, 2);
+                tableLayoutPanelTotal.SetRowSpan(panel2, 2);
                 // When enlarged, the panel must start at (0,0) so the 2x2 span covers the whole
                 // grid.
-                tableLayoutPanel1.SetColumn(panel2, 0);
-                tableLayoutPanel1.SetRow(panel2, 0);
+                tableLayoutPanelTotal.SetColumn(panel2, 0);
+                tableLayoutPanelTotal.SetRow(panel2, 0);
                 B2isLarge = true;
                 if (this.backgroundIsStandard)
                 {
@@ -228,11 +227,11 @@ namespace UART_charger
                 panel1.Show();
                 panel3.Show();
                 panel4.Show();
-                tableLayoutPanel1.SetColumnSpan(panel2, 1);
-                tableLayoutPanel1.SetRowSpan(panel2, 1);
+                tableLayoutPanelTotal.SetColumnSpan(panel2, 1);
+                tableLayoutPanelTotal.SetRowSpan(panel2, 1);
                 // Slot 2's home cell is column 1, row 0.
-                tableLayoutPanel1.SetColumn(panel2, 1);
-                tableLayoutPanel1.SetRow(panel2, 0);
+                tableLayoutPanelTotal.SetColumn(panel2, 1);
+                tableLayoutPanelTotal.SetRow(panel2, 0);
                 B2isLarge = false;
                 if (this.backgroundIsStandard)
                 {
@@ -278,10 +277,10 @@ namespace UART_charger
                 panel2.Hide();
                 panel1.Hide();
                 panel4.Hide();
-                this.tableLayoutPanel1.SetColumnSpan(panel3, 2);
-                this.tableLayoutPanel1.SetRowSpan(panel3, 2);
-                this.tableLayoutPanel1.SetColumn(panel3, 0);
-                this.tableLayoutPanel1.SetRow(panel3, 0);
+                this.tableLayoutPanelTotal.SetColumnSpan(panel3, 2);
+                this.tableLayoutPanelTotal.SetRowSpan(panel3, 2);
+                this.tableLayoutPanelTotal.SetColumn(panel3, 0);
+                this.tableLayoutPanelTotal.SetRow(panel3, 0);
                 B3isLarge = true;
                 if (this.backgroundIsStandard)
                 {
@@ -315,11 +314,11 @@ namespace UART_charger
                 panel2.Show();
                 panel1.Show();
                 panel4.Show();
-                this.tableLayoutPanel1.SetColumnSpan(panel3, 1);
-                this.tableLayoutPanel1.SetRowSpan(panel3, 1);
-                this.tableLayoutPanel1.SetColumn(panel3, 0);
+                this.tableLayoutPanelTotal.SetColumnSpan(panel3, 1);
+                this.tableLayoutPanelTotal.SetRowSpan(panel3, 1);
+                this.tableLayoutPanelTotal.SetColumn(panel3, 0);
                 // Slot 3's home cell is column 0, row 1.
-                this.tableLayoutPanel1.SetRow(panel3, 1);
+                this.tableLayoutPanelTotal.SetRow(panel3, 1);
                 B3isLarge = false;
                 if (this.backgroundIsStandard)
                 {
@@ -366,10 +365,10 @@ namespace UART_charger
                 panel2.Hide();
                 panel3.Hide();
                 panel1.Hide();
-                this.tableLayoutPanel1.SetColumnSpan(panel4, 2);
-                this.tableLayoutPanel1.SetRowSpan(panel4, 2);
-                this.tableLayoutPanel1.SetColumn(panel4, 0);
-                this.tableLayoutPanel1.SetRow(panel4, 0);
+                this.tableLayoutPanelTotal.SetColumnSpan(panel4, 2);
+                this.tableLayoutPanelTotal.SetRowSpan(panel4, 2);
+                this.tableLayoutPanelTotal.SetColumn(panel4, 0);
+                this.tableLayoutPanelTotal.SetRow(panel4, 0);
                 B4isLarge = true;
                 if (this.backgroundIsStandard)
                 {
@@ -403,11 +402,11 @@ namespace UART_charger
                 panel2.Show();
                 panel3.Show();
                 panel1.Show();
-                this.tableLayoutPanel1.SetColumnSpan(panel4, 1);
-                this.tableLayoutPanel1.SetRowSpan(panel4, 1);
-                this.tableLayoutPanel1.SetColumn(panel4, 1);
+                this.tableLayoutPanelTotal.SetColumnSpan(panel4, 1);
+                this.tableLayoutPanelTotal.SetRowSpan(panel4, 1);
+                this.tableLayoutPanelTotal.SetColumn(panel4, 1);
                 // Slot 4's home cell is column 1, row 1.
-                this.tableLayoutPanel1.SetRow(panel4, 1);
+                this.tableLayoutPanelTotal.SetRow(panel4, 1);
                 B4isLarge = false;
                 if (this.backgroundIsStandard)
                 {

@@ -1,8 +1,8 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using CoolPrintPreview;
-using UART_charger.Properties;
 using USB_Charger;
 using LiveCharts;
 using LiveCharts.Wpf;
