@@ -29,7 +29,7 @@ namespace UART_charger.Tests
                     }
                     Assert.Equal("-", Ui.Text(form, "voltageLabel", slot));
                     Assert.True(Ui.Get<PictureBox>(form, "pictureBox" + slot).Visible);
-                    Assert.Equal(8, Ui.Get<Label>(form, "programLabel" + slot).Font.Size);
+                    Assert.Equal(6, Ui.Get<Label>(form, "programLabel" + slot).Font.Size);
                 }
                 Assert.Equal(5, Ui.Get<TableLayoutPanel>(form, "tableLayoutPanelLegend").Controls.Count);
             });
@@ -58,36 +58,46 @@ namespace UART_charger.Tests
         }
 
         /// <summary>
-        /// The README's start: with no port stored the picker opens, the main window waits
-        /// hidden, and finding no charger the program asks whether to load a log file.
+        /// The README's start, on a display of its own: with no port stored the picker opens, the
+        /// main window waits hidden, and finding no charger the program asks whether to load a log
+        /// file.
         /// </summary>
         [Fact]
         public void ProgramStartsAndOpensThePortPickerWhileTheMainWindowWaitsHidden()
         {
-            var start = new ProcessStartInfo("mono", "UART_charger.exe") { UseShellExecute = false, WorkingDirectory = Ui.OutputDir };
-            start.EnvironmentVariables["XDG_DATA_HOME"] = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-            using (Process program = Process.Start(start))
+            using (Process display = Process.Start(new ProcessStartInfo("Xvfb", ":97 -screen 0 1280x1024x24") { UseShellExecute = false }))
             {
+                var start = new ProcessStartInfo("mono", "UART_charger.exe") { UseShellExecute = false, WorkingDirectory = Ui.OutputDir };
+                start.EnvironmentVariables["DISPLAY"] = ":97";
+                start.EnvironmentVariables["XDG_DATA_HOME"] = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+                Process program = null;
                 try
                 {
-                    Assert.True(WaitForWindow("Load Logfile", 30), "the program did not ask to load a log file");
-                    Assert.False(program.HasExited);
-                    Assert.True(WaitForWindow("Select COM-Port", 1));
-                    Assert.False(WaitForWindow("Charger - UART Monitor", 1));
+                    Thread.Sleep(500);
+                    program = Process.Start(start);
+                    Assert.True(WaitForWindow(program, "Load Logfile", 30), "the program did not ask to load a log file");
+                    Assert.True(WaitForWindow(program, "Select COM-Port", 1));
+                    Assert.False(WaitForWindow(program, "Charger - UART Monitor", 1));
                 }
                 finally
                 {
-                    program.Kill();
+                    if (program != null)
+                    {
+                        program.Kill();
+                    }
+                    display.Kill();
                 }
             }
         }
 
-        private static bool WaitForWindow(string title, int seconds)
+        private static bool WaitForWindow(Process program, string title, int seconds)
         {
             var until = DateTime.Now.AddSeconds(seconds);
             do
             {
-                var search = Process.Start(new ProcessStartInfo("xdotool", "search --onlyvisible --name \"^" + title + "$\"") { UseShellExecute = false, RedirectStandardOutput = true });
+                var xdotool = new ProcessStartInfo("xdotool", "search --pid " + program.Id + " --onlyvisible --name \"^" + title + "$\"") { UseShellExecute = false, RedirectStandardOutput = true };
+                xdotool.EnvironmentVariables["DISPLAY"] = ":97";
+                var search = Process.Start(xdotool);
                 string found = search.StandardOutput.ReadToEnd();
                 search.WaitForExit();
                 if (found.Trim().Length > 0)

@@ -24,7 +24,7 @@ namespace UART_charger.Tests
         public static readonly string Root = FindRoot();
         public static readonly string OutputDir = AppDomain.CurrentDomain.BaseDirectory;
 
-        private static readonly Queue<Func<Form, bool>> answers = new Queue<Func<Form, bool>>();
+        private static readonly List<Func<Form, bool>> answers = new List<Func<Form, bool>>();
 
         static Ui()
         {
@@ -46,16 +46,15 @@ namespace UART_charger.Tests
         }
 
         /// <summary>
-        /// Runs the test's body on an STA thread that pumps the forms' messages.
+        /// Runs the test's body on the one UI thread of the tests, which pumps the forms'
+        /// messages: Mono hands every await's continuation in Windows Forms to the first UI thread.
         /// </summary>
         public static void Run(Action body)
         {
             Exception failure = null;
-            var thread = new Thread(() =>
+            var done = new ManualResetEvent(false);
+            bodies.Add(() =>
             {
-                var timer = new System.Windows.Forms.Timer { Interval = 100 };
-                timer.Tick += (s, e) => AnswerOpenDialogs();
-                timer.Start();
                 try
                 {
                     body();
@@ -64,20 +63,53 @@ namespace UART_charger.Tests
                 {
                     failure = ex;
                 }
-                timer.Stop();
                 answers.Clear();
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                // A main window waiting for its port picker finishes its start once the picker
+                // is gone; then its refresh timer and receive loop are stopped, as they go on
+                // after the window.
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !(f is MainForm)).ToList())
                 {
                     form.Dispose();
                 }
+                Pump(500);
+                foreach (MainForm form in Application.OpenForms.OfType<MainForm>().ToList())
+                {
+                    Get<System.Windows.Forms.Timer>(form, "graphRefreshTimer").Stop();
+                    Get<Communicator>(form, "myCommunicator").stopReceiving();
+                    form.Dispose();
+                }
+                done.Set();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+            if (!done.WaitOne(TimeSpan.FromSeconds(120)))
+            {
+                throw new TimeoutException("the test hung with these forms open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " '" + f.Text + "'")));
+            }
             if (failure != null)
             {
                 throw new Exception(failure.Message, failure);
             }
+        }
+
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> bodies = StartUiThread();
+
+        private static System.Collections.Concurrent.BlockingCollection<Action> StartUiThread()
+        {
+            var queue = new System.Collections.Concurrent.BlockingCollection<Action>();
+            var thread = new Thread(() =>
+            {
+                Application.DoEvents();
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) => AnswerOpenDialogs();
+                timer.Start();
+                while (true)
+                {
+                    queue.Take()();
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            return queue;
         }
 
         /// <summary>
@@ -107,11 +139,11 @@ namespace UART_charger.Tests
         }
 
         /// <summary>
-        /// Queues an answer for the next dialog that it accepts (it returns true once it has acted).
+        /// Keeps an answer for the next dialog that it accepts (it returns true once it has acted).
         /// </summary>
         public static void Answer(Func<Form, bool> act)
         {
-            answers.Enqueue(act);
+            answers.Add(act);
         }
 
         /// <summary>
@@ -124,16 +156,15 @@ namespace UART_charger.Tests
 
         private static void AnswerOpenDialogs()
         {
-            if (answers.Count == 0)
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
             {
-                return;
-            }
-            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
-            {
-                if (answers.Peek()(form))
+                foreach (Func<Form, bool> answer in answers.ToList())
                 {
-                    answers.Dequeue();
-                    return;
+                    if (answer(form))
+                    {
+                        answers.Remove(answer);
+                        return;
+                    }
                 }
             }
         }
@@ -145,7 +176,8 @@ namespace UART_charger.Tests
             {
                 return false;
             }
-            button.PerformClick();
+            // Clicked from the message loop, so that a dialog it opens gets its answers too.
+            button.BeginInvoke(new MethodInvoker(button.PerformClick));
             return true;
         }
 
@@ -212,7 +244,7 @@ namespace UART_charger.Tests
             var until = DateTime.Now.AddSeconds(seconds);
             while (!condition())
             {
-                Assert.True(DateTime.Now < until, "timed out");
+                Assert.True(DateTime.Now < until, "timed out with these forms open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " '" + f.Text + "' " + f.Visible)));
                 Pump(50);
             }
         }
