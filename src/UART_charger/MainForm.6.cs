@@ -53,9 +53,12 @@ namespace UART_charger
                 tableLayoutPanelValues.Show();
                 // At most one battery is expected to be enlarged; the checks go in the order B1 to
                 // B4 and the first one set wins. The enlarged table fills the 2x2 grid from cell
-                // 0,0 and the other three are hidden.
+                // 0,0 and the other three are hidden. It goes first in the grid's order and to cell
+                // 0,0 before it spans: Mono lays out the hidden tables too, in that order, and
+                // refuses a span past the grid's edge.
                 if (B1isLarge)
                 {
+                    tableLayoutPanelValues.Controls.SetChildIndex(tableB1, 0);
                     tableLayoutPanelValues.SetColumnSpan(tableB1, 2);
                     tableLayoutPanelValues.SetRowSpan(tableB1, 2);
                     tableLayoutPanelValues.SetColumn(tableB1, 0);
@@ -68,10 +71,11 @@ namespace UART_charger
                 }
                 else if (B2isLarge)
                 {
-                    tableLayoutPanelValues.SetColumnSpan(tableB2, 2);
-                    tableLayoutPanelValues.SetRowSpan(tableB2, 2);
+                    tableLayoutPanelValues.Controls.SetChildIndex(tableB2, 0);
                     tableLayoutPanelValues.SetColumn(tableB2, 0);
                     tableLayoutPanelValues.SetRow(tableB2, 0);
+                    tableLayoutPanelValues.SetColumnSpan(tableB2, 2);
+                    tableLayoutPanelValues.SetRowSpan(tableB2, 2);
                     tableB2.Show();
                     tableB1.Hide();
                     tableB3.Hide();
@@ -80,10 +84,11 @@ namespace UART_charger
                 }
                 else if (B3isLarge)
                 {
-                    tableLayoutPanelValues.SetColumnSpan(tableB3, 2);
-                    tableLayoutPanelValues.SetRowSpan(tableB3, 2);
+                    tableLayoutPanelValues.Controls.SetChildIndex(tableB3, 0);
                     tableLayoutPanelValues.SetColumn(tableB3, 0);
                     tableLayoutPanelValues.SetRow(tableB3, 0);
+                    tableLayoutPanelValues.SetColumnSpan(tableB3, 2);
+                    tableLayoutPanelValues.SetRowSpan(tableB3, 2);
                     tableB3.Show();
                     tableB2.Hide();
                     tableB1.Hide();
@@ -92,10 +97,11 @@ namespace UART_charger
                 }
                 else if (B4isLarge)
                 {
-                    tableLayoutPanelValues.SetColumnSpan(tableB4, 2);
-                    tableLayoutPanelValues.SetRowSpan(tableB4, 2);
+                    tableLayoutPanelValues.Controls.SetChildIndex(tableB4, 0);
                     tableLayoutPanelValues.SetColumn(tableB4, 0);
                     tableLayoutPanelValues.SetRow(tableB4, 0);
+                    tableLayoutPanelValues.SetColumnSpan(tableB4, 2);
+                    tableLayoutPanelValues.SetRowSpan(tableB4, 2);
                     tableB4.Show();
                     tableB2.Hide();
                     tableB3.Hide();

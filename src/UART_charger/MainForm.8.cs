@@ -91,7 +91,10 @@ namespace UART_charger
                 panel3.Hide();
                 panel4.Hide();
                 // Span and position are both set. The span alone would leave the panel in its old
-                // cell, growing right and down past the grid edge.
+                // cell, growing right and down past the grid edge. The panel goes first in the
+                // grid's order: Mono lays out the hidden panels too, in that order, and refuses a
+                // span over a cell that an earlier one holds.
+                this.tableLayoutPanelTotal.Controls.SetChildIndex(panel1, 0);
                 this.tableLayoutPanelTotal.SetColumnSpan(panel1, 2);
                 this.tableLayoutPanelTotal.SetRowSpan(panel1, 2);
                 this.tableLayoutPanelTotal.SetColumn(panel1, 0);
@@ -186,12 +189,13 @@ namespace UART_charger
                 panel1.Hide();
                 panel3.Hide();
                 panel4.Hide();
-                tableLayoutPanelTotal.SetColumnSpan(panel2, 2);
-                tableLayoutPanelTotal.SetRowSpan(panel2, 2);
+                tableLayoutPanelTotal.Controls.SetChildIndex(panel2, 0);
                 // When enlarged, the panel must start at (0,0) so the 2x2 span covers the whole
-                // grid.
+                // grid; it moves there first, as Mono refuses a span past the grid's edge.
                 tableLayoutPanelTotal.SetColumn(panel2, 0);
                 tableLayoutPanelTotal.SetRow(panel2, 0);
+                tableLayoutPanelTotal.SetColumnSpan(panel2, 2);
+                tableLayoutPanelTotal.SetRowSpan(panel2, 2);
                 B2isLarge = true;
                 if (this.backgroundIsStandard)
                 {
@@ -277,10 +281,11 @@ namespace UART_charger
                 panel2.Hide();
                 panel1.Hide();
                 panel4.Hide();
-                this.tableLayoutPanelTotal.SetColumnSpan(panel3, 2);
-                this.tableLayoutPanelTotal.SetRowSpan(panel3, 2);
+                this.tableLayoutPanelTotal.Controls.SetChildIndex(panel3, 0);
                 this.tableLayoutPanelTotal.SetColumn(panel3, 0);
                 this.tableLayoutPanelTotal.SetRow(panel3, 0);
+                this.tableLayoutPanelTotal.SetColumnSpan(panel3, 2);
+                this.tableLayoutPanelTotal.SetRowSpan(panel3, 2);
                 B3isLarge = true;
                 if (this.backgroundIsStandard)
                 {
@@ -365,10 +370,11 @@ namespace UART_charger
                 panel2.Hide();
                 panel3.Hide();
                 panel1.Hide();
-                this.tableLayoutPanelTotal.SetColumnSpan(panel4, 2);
-                this.tableLayoutPanelTotal.SetRowSpan(panel4, 2);
+                this.tableLayoutPanelTotal.Controls.SetChildIndex(panel4, 0);
                 this.tableLayoutPanelTotal.SetColumn(panel4, 0);
                 this.tableLayoutPanelTotal.SetRow(panel4, 0);
+                this.tableLayoutPanelTotal.SetColumnSpan(panel4, 2);
+                this.tableLayoutPanelTotal.SetRowSpan(panel4, 2);
                 B4isLarge = true;
                 if (this.backgroundIsStandard)
                 {
