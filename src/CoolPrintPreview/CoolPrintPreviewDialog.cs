@@ -65,7 +65,7 @@ namespace CoolPrintPreview
             if (this.Document != null)
             {
                 PrintController oldController = this.Document.PrintController;
-                PreviewPrintController previewController = new PreviewPrintController();
+                PagePreviewController previewController = new PagePreviewController();
                 this.Document.PrintController = previewController;
                 try
                 {
@@ -76,13 +76,13 @@ namespace CoolPrintPreview
                     this.Document.PrintController = oldController;
                 }
 
-                foreach (PreviewPageInfo info in previewController.GetPreviewPageInfo())
+                foreach (Image page in previewController.Pages)
                 {
                     if (this.pages.Count == 0)
                     {
-                        this.pageSize = info.PhysicalSize;
+                        this.pageSize = page.Size;
                     }
-                    this.pages.Add(info.Image);
+                    this.pages.Add(page);
                 }
             }
 
@@ -208,6 +208,31 @@ namespace CoolPrintPreview
         {
             this.DialogResult = DialogResult.Cancel;
             this.Close();
+        }
+
+        /// <summary>
+        /// Renders each page into an image of the page's size in hundredths of an inch, turned for
+        /// a landscape page (Mono's preview keeps the paper's portrait size there).
+        /// </summary>
+        private class PagePreviewController : PreviewPrintController
+        {
+            public PageImageList Pages = new PageImageList();
+            private Graphics graphics;
+
+            public override Graphics OnStartPage(PrintDocument document, PrintPageEventArgs e)
+            {
+                PaperSize paper = e.PageSettings.PaperSize;
+                Bitmap page = e.PageSettings.Landscape ? new Bitmap(paper.Height, paper.Width) : new Bitmap(paper.Width, paper.Height);
+                this.Pages.Add(page);
+                this.graphics = Graphics.FromImage(page);
+                this.graphics.Clear(Color.White);
+                return this.graphics;
+            }
+
+            public override void OnEndPage(PrintDocument document, PrintPageEventArgs e)
+            {
+                this.graphics.Dispose();
+            }
         }
 
         private void InitializeComponent()

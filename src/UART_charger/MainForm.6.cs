@@ -178,8 +178,10 @@ namespace UART_charger
         {
 
             // The page bounds are reduced and shifted by the print-area settings, and the captured
-            // image is scaled to fill the resulting rectangle.
-            Rectangle rect = e.PageBounds;
+            // image is scaled to fill the resulting rectangle. They are the page settings' bounds,
+            // which turn with a landscape page on Mono too; there PageBounds keeps the paper's
+            // portrait size.
+            Rectangle rect = e.PageSettings.Bounds;
             // Height is reduced by printAreaCutOffX and width by printAreaCutOffY, so each setting
             // works on the axis opposite to its suffix.
             rect.Height = rect.Height - printAreaCutOffX;
