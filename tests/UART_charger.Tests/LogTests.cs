@@ -41,6 +41,9 @@ namespace UART_charger.Tests
                 {
                     MainForm form = Ui.Open("/dev/ttyUSB7");
                     Ui.WaitFor(() => Ui.Text(form, "statusLabel", 4) == "Full");
+                    Ui.Click("Cancel", "Logging Interval");
+                    Button(form, "loggingButton").PerformClick();
+                    Assert.Equal("Start Logging", Button(form, "loggingButton").Text);
 
                     Ui.Answer(f => f.Text == "Logging Interval" && (Ui.Controls(f).OfType<ComboBox>().First().SelectedIndex = 2) == 2 && Ui.Press(f, "OK"));
                     Ui.ChooseFile(log);
