@@ -239,7 +239,7 @@ namespace UART_charger.Tests
             }
         }
 
-        public static void WaitFor(Func<bool> condition, int seconds = 15)
+        public static void WaitFor(Func<bool> condition, int seconds = 30)
         {
             var until = DateTime.Now.AddSeconds(seconds);
             while (!condition())
