@@ -72,7 +72,9 @@ namespace UART_charger
             // COMPortSelection
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            // Not Font: Mono's default font (7x14) would shrink these 8x16-laid-out forms, and a button
+            // lower than about 22 pixels gets no caption drawn under Mono.
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(510, 164);
             this.Controls.Add(this.cancelButton);
             this.Controls.Add(this.refreshButton);
