@@ -33,6 +33,10 @@ namespace UART_charger.Tests
             Directory.CreateDirectory(data);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
             Environment.CurrentDirectory = OutputDir;
+            // Mono's file dialogs open in the folder they showed last, kept in ~/.mono/mwf_config.
+            // Once that folder is gone (an earlier clone), they open on ~/Desktop and refuse a
+            // chosen file while it is missing. The tests' dialogs open here.
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", OutputDir });
         }
 
         private static string FindRoot()
