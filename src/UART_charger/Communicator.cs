@@ -27,6 +27,17 @@ namespace UART_charger
         public event receiveStatusEventHandler receiveStatusChanged;
 
         /// <summary>
+        /// Counts the receive loops started. A loop ends at its stop check once a later one has
+        /// started.
+        /// </summary>
+        private int receiveLoops;
+
+        /// <summary>
+        /// Held by the running receive loop, so that a new loop reads only after the old one ended.
+        /// </summary>
+        private readonly System.Threading.SemaphoreSlim receiveLoopGate = new System.Threading.SemaphoreSlim(1);
+
+        /// <summary>
         /// The form this communicator belongs to, so that the port picker can reach it.
         /// </summary>
         public MainForm backup;
@@ -172,6 +183,8 @@ namespace UART_charger
                         {
                             currentPort.DiscardInBuffer();
                             answer = currentPort.ReadLine();
+                            if (answer.Contains("B1") && answer.Contains("B2") && answer.Contains("B3") && answer.Contains("B4"))
+                                ports.Add(allPorts[i]);
                             currentPort.Close();
                         }
                     }
@@ -300,7 +313,10 @@ namespace UART_charger
         public async void getLastReceived()
         {
             // Each ReadLine waits up to 3 s, and the stop flag is checked only at the end of a
-            // pass. Stopping can therefore take about 4 s after stopReceiving.
+            // pass. Stopping can therefore take about 4 s after stopReceiving. A loop started
+            // meanwhile waits here until the old one has ended, so only one loop reads the port.
+            int loop = System.Threading.Interlocked.Increment(ref receiveLoops);
+            receiveLoopGate.Wait();
             currentPort.ReadTimeout = 3000; // set the timeout
             do
             {
@@ -318,10 +334,11 @@ namespace UART_charger
                         // get the last message
                         line = currentPort.ReadLine();
                     }
-                    catch (Exception e)
+                    catch (TimeoutException)
                     {
                         // Inside a do-while, continue jumps straight to the stop check and skips
-                        // the delay. After a timeout the next read starts at once.
+                        // the delay. After a timeout the next read starts at once; any other read
+                        // error, such as a closed port, goes to the outer catch and the delay.
                         continue;
                     }
 
@@ -351,7 +368,8 @@ namespace UART_charger
                 // we had to wait a moment as we got a timeout in the case we set 10ms.
                 await System.Threading.Tasks.TaskEx.Delay(1 * 1000);
             }
-            while (this.receiveStatus != ReceiveStatus.stopping);
+            while (this.receiveStatus != ReceiveStatus.stopping && loop == receiveLoops);
+            receiveLoopGate.Release();
         }
 
 
@@ -373,8 +391,8 @@ namespace UART_charger
                     receiveDelegate receiveS = new receiveDelegate(this.getLastReceived);
                     receiveS.BeginInvoke(new AsyncCallback(endReceiving), receiveS);
 
-                    // The status is set after the loop starts. The loop only checks for stopping,
-                    // so it keeps running.
+                    // The status is set after the loop starts. A loop still running from before
+                    // ends at its next stop check, as a later loop has started.
                     this.receiveStatus = ReceiveStatus.running;
                     this.fireStatusChangedEvent(this.receiveStatus, null);
                 }
@@ -409,11 +427,15 @@ namespace UART_charger
             // EndInvoke pairs with BeginInvoke and rethrows any exception from the invoked call.
             del.EndInvoke(ar);
 
+            ReceiveStatus status;
             lock (this)
             {
-                // Reports whatever status is current, which can still be running.
-                this.fireStatusChangedEvent(this.receiveStatus, null);
+                status = this.receiveStatus;
             }
+            // Reports whatever status is current, which can still be running. The event is fired
+            // outside the lock: its handler runs on the UI thread, which may be waiting for the
+            // lock in stopReceiving or startReceiving.
+            this.fireStatusChangedEvent(status, null);
         }
 
         internal void openLastPort()

@@ -33,11 +33,13 @@ namespace UART_charger
 
             float newSize = lab.Font.Size * ratio;
             lab.Font = new Font(lab.Font.FontFamily, newSize, lab.Font.Style);
+            graphics.Dispose();
+            fakeImage.Dispose();
         }
 
         private void tableLayoutPanelTotal_CellPaint(object sender, TableLayoutCellPaintEventArgs e)
         {
-            e.Graphics.DrawRectangle(new Pen(Color.White), e.CellBounds);
+            e.Graphics.DrawRectangle(Pens.White, e.CellBounds);
         }
 
         public Communicator getCommunicatior()

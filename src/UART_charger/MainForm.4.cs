@@ -66,7 +66,7 @@ namespace UART_charger
         {
             var tcs = new TaskCompletionSource<bool>();
             var timer = new System.Timers.Timer();
-            timer.Elapsed += (obj, args) => tcs.TrySetResult(true);
+            timer.Elapsed += (obj, args) => { tcs.TrySetResult(true); timer.Dispose(); };
             timer.Interval = milliseconds;
             // AutoReset false makes the timer fire a single time; TrySetResult also tolerates a
             // second call.
@@ -383,7 +383,7 @@ namespace UART_charger
             if (Battery1.getStatusProperName() == "Charge" ||
                 Battery1.getStatusProperName() == "Full" ||
                 Battery1.getStatusProperName() == "Top-Off" ||
-                (Battery1.getStatusProperName() == "Pause" && Battery1.lastThreeStatus.getSecondToLast() == "Charge"))
+                (Battery1.getStatusProperName() == "Pause" && Battery1.lastThreeStatus.getSecondToLast() == "C"))
             {
                 // While charging, full or topping off, the energy label shows the energy put into
                 // the battery rather than the live energy value.
@@ -434,7 +434,7 @@ namespace UART_charger
             if (Battery2.getStatusProperName() == "Charge" ||
                 Battery2.getStatusProperName() == "Full" ||
                 Battery2.getStatusProperName() == "Top-Off" ||
-                (Battery2.getStatusProperName() == "Pause" && Battery2.lastThreeStatus.getSecondToLast() == "Charge"))
+                (Battery2.getStatusProperName() == "Pause" && Battery2.lastThreeStatus.getSecondToLast() == "C"))
             {
                 this.energyLabel2.Text = Battery2.lastEnergyContent + "mWh";
             }
@@ -483,7 +483,7 @@ namespace UART_charger
             if (Battery3.getStatusProperName() == "Charge" ||
                 Battery3.getStatusProperName() == "Full" ||
                 Battery3.getStatusProperName() == "Top-Off" ||
-                (Battery3.getStatusProperName() == "Pause" && Battery3.lastThreeStatus.getSecondToLast() == "Charge"))
+                (Battery3.getStatusProperName() == "Pause" && Battery3.lastThreeStatus.getSecondToLast() == "C"))
             {
                 this.energyLabel3.Text = Battery3.lastEnergyContent + "mWh";
             }
@@ -532,7 +532,7 @@ namespace UART_charger
             if (Battery4.getStatusProperName() == "Charge" ||
                 Battery4.getStatusProperName() == "Full" ||
                 Battery4.getStatusProperName() == "Top-Off" ||
-                (Battery4.getStatusProperName() == "Pause" && Battery4.lastThreeStatus.getSecondToLast() == "Charge"))
+                (Battery4.getStatusProperName() == "Pause" && Battery4.lastThreeStatus.getSecondToLast() == "C"))
             {
                 this.energyLabel4.Text = Battery4.lastEnergyContent + "mWh";
             }

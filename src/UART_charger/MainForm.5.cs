@@ -926,10 +926,9 @@ namespace UART_charger
 
 
                 // While charging, full or topping off, the energy label shows lastEnergyContent
-                // instead of the live Energy. This check compares the second-to-last status with
-                // the full word "Charge", unlike the one-letter codes used above.
+                // instead of the live Energy, as it does in a pause right after charging ("C").
                 if ((((Battery1.getStatusProperName() == "Charge" || Battery1.getStatusProperName() == "Full" || Battery1.getStatusProperName() == "Top-Off") || 
-                    ((Battery1.getStatusProperName() == "Pause" && Battery1.lastThreeStatus.getSecondToLast() == "Charge")))))
+                    ((Battery1.getStatusProperName() == "Pause" && Battery1.lastThreeStatus.getSecondToLast() == "C")))))
                 {
                     energyLabel1.Text = Battery1.lastEnergyContent + "mWh";
                 }
@@ -992,7 +991,7 @@ namespace UART_charger
                 }
 
                 if ((((Battery2.getStatusProperName() == "Charge" || Battery2.getStatusProperName() == "Full" || Battery2.getStatusProperName() == "Top-Off") ||
-                    ((Battery2.getStatusProperName() == "Pause" && Battery2.lastThreeStatus.getSecondToLast() == "Charge")))))
+                    ((Battery2.getStatusProperName() == "Pause" && Battery2.lastThreeStatus.getSecondToLast() == "C")))))
                 {
                     energyLabel2.Text = Battery2.lastEnergyContent + "mWh";
                 }
@@ -1052,7 +1051,7 @@ namespace UART_charger
                 }
 
                 if ((((Battery3.getStatusProperName() == "Charge" || Battery3.getStatusProperName() == "Full" || Battery3.getStatusProperName() == "Top-Off") ||
-                    ((Battery3.getStatusProperName() == "Pause" && Battery3.lastThreeStatus.getSecondToLast() == "Charge")))))
+                    ((Battery3.getStatusProperName() == "Pause" && Battery3.lastThreeStatus.getSecondToLast() == "C")))))
                 {
                     energyLabel3.Text = Battery3.lastEnergyContent + "mWh";
                 }
@@ -1111,7 +1110,7 @@ namespace UART_charger
                 }
 
                 if ((((Battery4.getStatusProperName() == "Charge" || Battery4.getStatusProperName() == "Full" || Battery4.getStatusProperName() == "Top-Off") ||
-                    ((Battery4.getStatusProperName() == "Pause" && Battery4.lastThreeStatus.getSecondToLast() == "Charge")))))
+                    ((Battery4.getStatusProperName() == "Pause" && Battery4.lastThreeStatus.getSecondToLast() == "C")))))
                 {
                     energyLabel4.Text = Battery4.lastEnergyContent + "mWh";
                 }

@@ -166,12 +166,16 @@ namespace UART_charger
 
             // The bitmap takes the full form size, but the copy at line 161 covers the size less
             // the margins, so the rest of the bitmap stays blank. The copy starts at the form
-            // location shifted by the start offsets, which crops away the window frame.
+            // location shifted by the start offsets, which crops away the window frame. The image of
+            // the previous print is no longer needed.
+            memoryImage?.Dispose();
             memoryImage = new Bitmap(s.Width, s.Height, myGraphics);
             Graphics memoryGraphics = Graphics.FromImage(memoryImage);
             s.Width = s.Width - screenLocationMarginX;
             s.Height = s.Height - screenLocationMarginY;
             memoryGraphics.CopyFromScreen(this.Location.X +screenLocationStartX, this.Location.Y +screenLocationStartY,0, 0,s);
+            memoryGraphics.Dispose();
+            myGraphics.Dispose();
         }
 
         private void printDocument_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
@@ -228,13 +232,15 @@ namespace UART_charger
                     loggingPath = saveFileDialog.FileName;
                     try
                     {
-                        // A file that is locked or cannot be created ends the start without
-                        // changing the button or loggingOn, so logging stays off. Only IOException
-                        // is caught here; other exceptions from the constructor pass through.
+                        // A file that is locked or cannot be created ends the start with a message,
+                        // without changing the button or loggingOn, so logging stays off. Only
+                        // IOException is caught here; other exceptions from the constructor pass
+                        // through.
                         loggingWriter = new StreamWriter(loggingPath);
                     }
                     catch (IOException x)
                     {
+                        MessageBox.Show(x.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
                     // The header has a Date and Clock column followed by one block of nine columns
@@ -554,7 +560,7 @@ namespace UART_charger
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The same question is asked when the window is closed any other way. Answering No
-            // cancels the close and leaves logging running.
+            // cancels the close and leaves logging and the port running.
             if (loggingOn)
             {
                 DialogResult a = MessageBox.Show("Are you sure you want to quit?", "Logging is still active!", MessageBoxButtons.YesNo);
@@ -568,11 +574,12 @@ namespace UART_charger
                 else
                 {
                     e.Cancel = true;
+                    return;
                 }
             }
 
-            // The port is closed even when the close was cancelled just above, and any exception
-            // from closing it is ignored.
+            // The port is closed once the window closes, and any exception from closing it is
+            // ignored.
             try
             {
                 myCommunicator.closeCurrentPort();
@@ -596,8 +603,8 @@ namespace UART_charger
 
         /// <summary>
         /// Returns one string per row with each cell value followed by a tab, so every string ends
-        /// in a tab. A cell whose Value is null makes ToString throw, which includes the new-row
-        /// placeholder when adding rows is allowed.
+        /// in a tab. A cell whose Value is null, such as one of the new-row placeholder, gives an
+        /// empty value.
         /// </summary>
         public List<string> GetRowValues(DataGridView dgv)
         {
@@ -606,7 +613,7 @@ namespace UART_charger
             {
                 var str = new StringBuilder();
                 foreach (DataGridViewCell cell in row.Cells)
-                    str.Append(cell.Value.ToString()).Append("\t");
+                    str.Append(cell.Value).Append("\t");
                 list.Add(str.ToString());
             }
             return list;

@@ -300,6 +300,14 @@ namespace UART_charger
 					return;
 				}
 
+				// A file without a data row, only a header or nothing at all, is refused like one
+				// with an invalid row, before anything on screen changes.
+				if (logVoltageValues1.Count == 0)
+				{
+					System.Windows.Forms.MessageBox.Show("File has invalid content!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					return;
+				}
+
 				//set chartValues
 				B1VoltageValues = logVoltageValues1;
 				B1CurrentValues = logCurrentValues1;
@@ -350,9 +358,8 @@ namespace UART_charger
 				B4Chart.Series[4].Values = B4EnergyValues;
 
 
-				// ElementAt(0) and Last() throw on an empty collection. A file that holds only a
-				// header therefore fails here, after the series have already been swapped. The
-				// x-axis spans from the first to the last logged timestamp, in DateTime ticks.
+				// The file holds at least one row, checked above. The x-axis spans from the first
+				// to the last logged timestamp, in DateTime ticks.
 				B1Chart.AxisX[0].MinValue = B1VoltageValues.ElementAt(0).DateTime.Ticks;
 				B1Chart.AxisX[0].MaxValue = B1VoltageValues.Last().DateTime.Ticks;
 				B2Chart.AxisX[0].MinValue = B2VoltageValues.ElementAt(0).DateTime.Ticks;

@@ -450,9 +450,9 @@ namespace UART_charger
         private void tableB1_Scroll(object sender, ScrollEventArgs e)
         {
             
-            // The table is flagged as scrolled back only on a small upward step; reaching the end
+            // The table is flagged as scrolled back on an upward step or page; reaching the end
             // of the range below clears the flag again, so new rows are followed once more.
-            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll && (e.Type == ScrollEventType.SmallDecrement || e.Type == ScrollEventType.SmallDecrement))
+            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll && (e.Type == ScrollEventType.SmallDecrement || e.Type == ScrollEventType.LargeDecrement))
             {
                 userHasScrolled1 = true;
             }
@@ -470,7 +470,7 @@ namespace UART_charger
 
         private void tableB2_Scroll(object sender, ScrollEventArgs e)
         {
-            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll && (e.Type == ScrollEventType.SmallDecrement || e.Type == ScrollEventType.SmallDecrement))
+            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll && (e.Type == ScrollEventType.SmallDecrement || e.Type == ScrollEventType.LargeDecrement))
             {
                 userHasScrolled2 = true;
             }
@@ -482,7 +482,7 @@ namespace UART_charger
         }
         private void tableB3_Scroll(object sender, ScrollEventArgs e)
         {
-            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll && (e.Type == ScrollEventType.SmallDecrement || e.Type == ScrollEventType.SmallDecrement))
+            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll && (e.Type == ScrollEventType.SmallDecrement || e.Type == ScrollEventType.LargeDecrement))
             {
                 userHasScrolled3 = true;
             }
@@ -495,7 +495,7 @@ namespace UART_charger
 
         private void tableB4_Scroll(object sender, ScrollEventArgs e)
         {
-            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll && (e.Type == ScrollEventType.SmallDecrement || e.Type == ScrollEventType.SmallDecrement))
+            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll && (e.Type == ScrollEventType.SmallDecrement || e.Type == ScrollEventType.LargeDecrement))
             {
                 userHasScrolled4 = true;
             }

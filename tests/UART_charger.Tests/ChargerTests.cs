@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -77,6 +79,105 @@ namespace UART_charger.Tests
                 Assert.Equal(before, labels.Select(l => Ui.Text(form, l, 1) + Ui.Text(form, l, 4)).ToList());
                 Assert.Equal(points, Points(form, "B1VoltageValues"));
             });
+        }
+
+        [Fact]
+        public void APauseRightAfterChargingShowsTheEnergyPutIn()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = Ui.Open();
+                form.refreshUIActive = true;
+                Receive(form, Ui.Line(Ui.SampleLine));
+                Receive(form, Ui.Line(Ui.SampleLine).Replace("B1;C;C;3712;500;120;450;0;0;0;5", "B1;C;P;3712;0;120;450;0;0;600;5"));
+
+                Assert.Equal("Pause", Ui.Text(form, "statusLabel", 1));
+                Assert.Equal("600mWh", Ui.Text(form, "energyLabel", 1));
+            });
+        }
+
+        /// <summary>
+        /// Listens to a communicator as the main window does: a control, whose handler runs on the
+        /// UI thread.
+        /// </summary>
+        private sealed class Listener : Control
+        {
+            public readonly List<DateTime> Lines = new List<DateTime>();
+
+            public void OnReceiveStatusChanged(object sender, Communicator.ReceiveEventArgs e)
+            {
+                if (e.status == Communicator.ReceiveStatus.receivedMessage)
+                {
+                    Lines.Add(DateTime.Now);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheReceiveLoopLeavesTheLockToTheUiRunsOnceAfterARestartAndWaitsOnAClosedPort()
+        {
+            using (Process socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=/tmp/uart-charger-peer pty,raw,echo=0,link=/dev/ttyUSB6") { UseShellExecute = false }))
+            {
+                Ui.WaitFor(() => File.Exists("/dev/ttyUSB6") && File.Exists("/tmp/uart-charger-peer"));
+                try
+                {
+                    Ui.Run(() =>
+                    {
+                        var communicator = new Communicator();
+                        var listener = new Listener();
+                        listener.CreateControl();
+                        communicator.receiveStatusChanged += listener.OnReceiveStatusChanged;
+                        byte[] line = Encoding.ASCII.GetBytes(Ui.Line(Ui.SampleLine) + "\n\r");
+                        var peer = new FileStream("/tmp/uart-charger-peer", FileMode.Open, FileAccess.Write);
+                        try
+                        {
+                            Assert.True(communicator.openPort("/dev/ttyUSB6"));
+                            communicator.startReceiving();
+                            peer.Write(line, 0, line.Length);
+                            peer.Flush();
+                            Ui.WaitFor(() => listener.Lines.Count == 1);
+
+                            // The loop reports its start on the UI thread right after the first line;
+                            // meanwhile the UI thread takes stopReceiving's lock, here with a limit.
+                            System.Threading.Thread.Sleep(300);
+                            Assert.True(System.Threading.Monitor.TryEnter(communicator, 2000));
+                            System.Threading.Monitor.Exit(communicator);
+
+                            // Stopped and started again while the loop waits in a read: one loop reads
+                            // the next two lines, a second apart.
+                            communicator.stopReceiving();
+                            communicator.startReceiving();
+                            Ui.Pump(4000);
+                            peer.Write(line, 0, line.Length);
+                            peer.Flush();
+                            Ui.Pump(200);
+                            peer.Write(line, 0, line.Length);
+                            peer.Flush();
+                            Ui.Pump(2500);
+                            Assert.Equal(3, listener.Lines.Count);
+                            Assert.True(listener.Lines[2] - listener.Lines[1] > TimeSpan.FromSeconds(0.9));
+
+                            // A port closed under the running loop makes each read fail at once; the
+                            // loop still waits a second between reads.
+                            communicator.closeCurrentPort();
+                            Ui.Pump(3500);
+                            TimeSpan cpu = Process.GetCurrentProcess().TotalProcessorTime;
+                            Ui.Pump(2000);
+                            Assert.True(Process.GetCurrentProcess().TotalProcessorTime - cpu < TimeSpan.FromSeconds(1));
+                        }
+                        finally
+                        {
+                            Ui.Pump(500);
+                            communicator.stopReceiving();
+                            peer.Dispose();
+                        }
+                    });
+                }
+                finally
+                {
+                    Process.Start("kill", "-TERM " + socat.Id).WaitForExit();
+                }
+            }
         }
 
         [Fact]

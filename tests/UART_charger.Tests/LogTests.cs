@@ -106,6 +106,14 @@ namespace UART_charger.Tests
                 Assert.Equal("Load Logfile", Button(form, "loadLogfileButton").Text);
                 Assert.Equal("-", Ui.Text(form, "voltageLabel", 1));
                 Assert.Equal(0, Ui.Get<DataGridView>(form, "tableB1").Rows.Count);
+
+                // A file with only the header has no row to show.
+                var noRow = Ui.MessageBox("OK");
+                Ui.ChooseFile(TempFile(Header));
+                Button(form, "loadLogfileButton").PerformClick();
+
+                Assert.Equal(new[] { "File has invalid content!" }, noRow);
+                Assert.Equal("Load Logfile", Button(form, "loadLogfileButton").Text);
             });
         }
 

@@ -139,9 +139,10 @@ namespace UART_charger.Tests
         public void ClosingWhileLoggingAsksFirstNoKeepsBothAndQuitWithYesClosesTheLog()
         {
             string log = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+            using (new Charger("/dev/ttyUSB7", Ui.Line(Ui.SampleLine)))
             Ui.Run(() =>
             {
-                MainForm form = Ui.Open();
+                MainForm form = Ui.Open("/dev/ttyUSB7");
                 Ui.Click("OK", "Logging Interval");
                 Ui.ChooseFile(log);
                 Click(form, "loggingButton");
@@ -155,6 +156,9 @@ namespace UART_charger.Tests
                 Assert.True(form.Visible);
                 Assert.True(Ui.Get<bool>(form, "loggingOn"));
                 Assert.NotNull(Ui.Get<StreamWriter>(form, "loggingWriter").BaseStream);
+                Assert.True(Ui.Get<Communicator>(form, "myCommunicator").isCurrentPortOpen());
+                // Stopped while the window can still take the stop's report.
+                Ui.Get<Communicator>(form, "myCommunicator").stopReceiving();
 
                 Ui.MessageBox("Yes");
                 Click(form, "quitButton");
@@ -164,6 +168,8 @@ namespace UART_charger.Tests
                 Assert.False(Ui.Get<bool>(form, "loggingOn"));
                 Assert.Null(Ui.Get<StreamWriter>(form, "loggingWriter").BaseStream);
                 Assert.Equal(1, File.ReadAllLines(log).Length);
+                // The closed window is no longer among the open forms that the end of the run stops.
+                Ui.Get<Timer>(form, "graphRefreshTimer").Stop();
             });
         }
     }
