@@ -29,7 +29,7 @@ namespace UART_charger
         /// <summary>
         /// The picker at start: the communicator hands on the form it belongs to.
         /// </summary>
-        public COMPortSelection(Communicator communicator) : this(communicator.backup)
+        public COMPortSelection(Communicator communicator) : this(communicator.mainForm)
         {
         }
 

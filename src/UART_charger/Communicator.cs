@@ -40,7 +40,7 @@ namespace UART_charger
         /// <summary>
         /// The form this communicator belongs to, so that the port picker can reach it.
         /// </summary>
-        public MainForm backup;
+        public MainForm mainForm;
 
         /// <summary>
         /// True when the port is already open.

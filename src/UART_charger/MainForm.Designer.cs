@@ -17,7 +17,7 @@ namespace UART_charger
             this.loadLogfileButton = new System.Windows.Forms.ToolStripButton();
             this.valueGraphSwitchButton = new System.Windows.Forms.ToolStripButton();
             this.printButton = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
+            this.backgroundButton = new System.Windows.Forms.ToolStripButton();
             this.helpButton = new System.Windows.Forms.ToolStripButton();
             this.quitButton = new System.Windows.Forms.ToolStripButton();
             this.tableLayoutPanelTotal = new System.Windows.Forms.TableLayoutPanel();
@@ -73,7 +73,7 @@ namespace UART_charger
             this.loadLogfileButton,
             this.valueGraphSwitchButton,
             this.printButton,
-            this.toolStripButton1,
+            this.backgroundButton,
             this.helpButton,
             this.quitButton});
             this.toolStrip1.Location = new System.Drawing.Point(0, 0);
@@ -101,7 +101,7 @@ namespace UART_charger
             this.loadLogfileButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.loadLogfileButton.Name = "loadLogfileButton";
             this.loadLogfileButton.Text = "Load Logfile";
-            this.loadLogfileButton.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this.loadLogfileButton.Click += new System.EventHandler(this.loadLogfileButton_Click);
             // 
             // valueGraphSwitchButton
             // 
@@ -117,12 +117,12 @@ namespace UART_charger
             this.printButton.Text = "Print";
             this.printButton.Click += new System.EventHandler(this.printButton_Click);
             // 
-            // toolStripButton1
+            // backgroundButton
             // 
-            this.toolStripButton1.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.toolStripButton1.Name = "toolStripButton1";
-            this.toolStripButton1.Text = "Background";
-            this.toolStripButton1.Click += new System.EventHandler(this.backgroundButtonClick);
+            this.backgroundButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.backgroundButton.Name = "backgroundButton";
+            this.backgroundButton.Text = "Background";
+            this.backgroundButton.Click += new System.EventHandler(this.backgroundButtonClick);
             // 
             // helpButton
             // 
@@ -462,7 +462,7 @@ namespace UART_charger
             this.Name = "MainForm";
             this.Text = "MainForm";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.MainForm_Load);
             this.Shown += new System.EventHandler(this.MainForm_Shown);
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
@@ -498,7 +498,7 @@ namespace UART_charger
         private System.Windows.Forms.ToolStripButton loadLogfileButton;
         private System.Windows.Forms.ToolStripButton valueGraphSwitchButton;
         private System.Windows.Forms.ToolStripButton printButton;
-        private System.Windows.Forms.ToolStripButton toolStripButton1;
+        private System.Windows.Forms.ToolStripButton backgroundButton;
         private System.Windows.Forms.ToolStripButton helpButton;
         private System.Windows.Forms.ToolStripButton quitButton;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanelTotal;

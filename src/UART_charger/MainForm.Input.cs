@@ -82,7 +82,7 @@ namespace UART_charger
         {
             // The communicator keeps a reference to this form so the picker can reach it through
             // the communicator.
-            myCommunicator.backup = this;
+            myCommunicator.mainForm = this;
             COMPortSelection showCOM = new COMPortSelection(myCommunicator);
             showCOM.Show();
             // When the port is already connected the picker is shown on top and the main form

@@ -18,10 +18,10 @@ namespace UART_charger
         /// <summary>
         /// Form load handler: reads title and capture margins from the settings file, then builds
         /// the same five-series layout on each of the four slot charts. The order matters:
-        /// liveSeconds is taken once in the first chart block and reused by the other three, so all
+        /// liveTicks is taken once in the first chart block and reused by the other three, so all
         /// four X axes start at the same tick.
         /// </summary>
-        void Form1_Load(object sender, EventArgs e)
+        void MainForm_Load(object sender, EventArgs e)
         {
             //Read initial variables from 'variables.ini'
 
@@ -149,14 +149,14 @@ namespace UART_charger
             // X labels are hidden, so the hh:mm:ss formatter above only matters if ShowLabels is
             // turned back on. Note "hh" is the 12-hour clock, so 13:05:00 would print as 01:05:00.
             B1Chart.AxisX[0].ShowLabels = false;
-            // Despite its name, this holds DateTime ticks (100 ns units), not seconds, because the
-            // X values and the label formatter both treat the axis value as a tick count.
-            long liveSeconds = System.DateTime.Now.Ticks;
-            B1Chart.AxisX[0].MinValue = liveSeconds;
+            // DateTime ticks (100 ns units), because the X values and the label formatter both
+            // treat the axis value as a tick count.
+            long liveTicks = System.DateTime.Now.Ticks;
+            B1Chart.AxisX[0].MinValue = liveTicks;
             // The initial window is one second wide: 1 s is 10,000,000 ticks, so MaxValue =
             // MinValue + 10,000,000. Without a max above the min the axis would have a zero-width
             // range before any data arrives.
-            B1Chart.AxisX[0].MaxValue = liveSeconds + TimeSpan.FromSeconds(1).Ticks;
+            B1Chart.AxisX[0].MaxValue = liveTicks + TimeSpan.FromSeconds(1).Ticks;
             // Axis 0 on the left carries voltage and current (ScalesYAt = 0); this order must
             // match the ScalesYAt indices in the series above.
             B1Chart.AxisY.Add(new Axis
@@ -248,11 +248,11 @@ namespace UART_charger
                 DisableAnimations = true,
                 LabelFormatter = value => new System.DateTime((long)(value)).ToString("hh:mm:ss"), //Also present time next to itself
             });
-            // Slot 2 reuses liveSeconds from the first block, so its starting window lines up
+            // Slot 2 reuses liveTicks from the first block, so its starting window lines up
             // exactly with slot 1's.
             B2Chart.AxisX[0].ShowLabels = false;
-            B2Chart.AxisX[0].MinValue = liveSeconds;
-            B2Chart.AxisX[0].MaxValue = liveSeconds + TimeSpan.FromSeconds(1).Ticks;
+            B2Chart.AxisX[0].MinValue = liveTicks;
+            B2Chart.AxisX[0].MaxValue = liveTicks + TimeSpan.FromSeconds(1).Ticks;
             // Axis index order is the same as for slot 1: left is 0, right is 1.
             B2Chart.AxisY.Add(new Axis
             {
@@ -342,8 +342,8 @@ namespace UART_charger
             });
             // Slot 3 shares the same start tick and one-second initial window as the other slots.
             B3Chart.AxisX[0].ShowLabels = false;
-            B3Chart.AxisX[0].MinValue = liveSeconds;
-            B3Chart.AxisX[0].MaxValue = liveSeconds + TimeSpan.FromSeconds(1).Ticks;
+            B3Chart.AxisX[0].MinValue = liveTicks;
+            B3Chart.AxisX[0].MaxValue = liveTicks + TimeSpan.FromSeconds(1).Ticks;
             B3Chart.AxisY.Add(new Axis
             {
                 Position = AxisPosition.LeftBottom
@@ -431,8 +431,8 @@ namespace UART_charger
             });
             // Slot 4 shares the same start tick and one-second initial window as the other slots.
             B4Chart.AxisX[0].ShowLabels = false;
-            B4Chart.AxisX[0].MinValue = liveSeconds;
-            B4Chart.AxisX[0].MaxValue = liveSeconds + TimeSpan.FromSeconds(1).Ticks;
+            B4Chart.AxisX[0].MinValue = liveTicks;
+            B4Chart.AxisX[0].MaxValue = liveTicks + TimeSpan.FromSeconds(1).Ticks;
             B4Chart.AxisY.Add(new Axis
             {
                 Position = AxisPosition.LeftBottom

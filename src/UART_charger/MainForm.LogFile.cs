@@ -30,9 +30,9 @@ namespace UART_charger
                 {
                 Stream trace = null;
 
-				List<string> logCounter = new List<string> { };
+				List<string> logDate = new List<string> { };
 				List<string> logTime = new List<string> { };
-				List<string> logDeviceName = new List<string> { };
+				List<string> logProgramTime1 = new List<string> { };
 				List<string> logProgram1 = new List<string> { };
 				List<string> logStatus1 = new List<string> { };
 				List<string> logVoltage1 = new List<string> { };
@@ -41,7 +41,7 @@ namespace UART_charger
 				List<string> logLastDischargingcapacity1 = new List<string> { };
 				List<string> logEnergy1 = new List<string> { };
 
-				List<string> logDeviceName2 = new List<string> { };
+				List<string> logProgramTime2 = new List<string> { };
 				List<string> logProgram2 = new List<string> { };
 				List<string> logStatus2 = new List<string> { };
 				List<string> logVoltage2 = new List<string> { };
@@ -50,7 +50,7 @@ namespace UART_charger
 				List<string> logLastDischargingcapacity2 = new List<string> { };
 				List<string> logEnergy2 = new List<string> { };
 
-				List<string> logDeviceName3 = new List<string> { };
+				List<string> logProgramTime3 = new List<string> { };
 				List<string> logProgram3 = new List<string> { };
 				List<string> logStatus3 = new List<string> { };
 				List<string> logVoltage3 = new List<string> { };
@@ -59,7 +59,7 @@ namespace UART_charger
 				List<string> logLastDischargingcapacity3 = new List<string> { };
 				List<string> logEnergy3 = new List<string> { };
 
-				List<string> logDeviceName4 = new List<string> { };
+				List<string> logProgramTime4 = new List<string> { };
 				List<string> logProgram4 = new List<string> { };
 				List<string> logStatus4 = new List<string> { };
 				List<string> logVoltage4 = new List<string> { };
@@ -112,9 +112,10 @@ namespace UART_charger
 									string line = loggingReader.ReadLine();
 									// Columns are split on ';' only, with no quoting, so a field
 									// containing ';' shifts every later column. Each slot takes 9
-									// columns starting at 3, 12, 21 and 30 (name, program, status,
-									// voltage, current, charge, discharge, energy). Columns 2, 11,
-									// 20 and 29 are never read, so a row needs at least 38 fields.
+									// columns starting at 3, 12, 21 and 30 (program time, program,
+									// status, voltage, current, charge, discharge, energy). Columns 2,
+									// 11, 20 and 29, the slot names, are never read, so a row needs at
+									// least 38 fields.
 									string[] logValues = line.Split(';');
 
 									DateTime dateTimeTemp = new DateTime();
@@ -140,10 +141,10 @@ namespace UART_charger
 										continue;
 									}
 
-									logCounter.Add(logValues[0]);
+									logDate.Add(logValues[0]);
 									logTime.Add(logValues[1]);
 
-									logDeviceName.Add(logValues[3]);
+									logProgramTime1.Add(logValues[3]);
 
 									logProgram1.Add(logValues[4]);
 									logStatus1.Add(logValues[5]);
@@ -179,7 +180,7 @@ namespace UART_charger
 										Value = new ObservableValue(Convert.ToDouble(logValues[10]) / 1000)
 									});
 
-									logDeviceName2.Add(logValues[12]);
+									logProgramTime2.Add(logValues[12]);
 									logProgram2.Add(logValues[13]);
 									logStatus2.Add(logValues[14]);
 									logVoltage2.Add(logValues[15]);
@@ -213,7 +214,7 @@ namespace UART_charger
 										Value = new ObservableValue(Convert.ToDouble(logValues[19]) / 1000)
 									});
 
-									logDeviceName3.Add(logValues[21]);
+									logProgramTime3.Add(logValues[21]);
 									logProgram3.Add(logValues[22]);
 									logStatus3.Add(logValues[23]);
 									logVoltage3.Add(logValues[24]);
@@ -247,7 +248,7 @@ namespace UART_charger
 										Value = new ObservableValue(Convert.ToDouble(logValues[28]) / 1000)
 									});
 
-									logDeviceName4.Add(logValues[30]);
+									logProgramTime4.Add(logValues[30]);
 									logProgram4.Add(logValues[31]);
 									logStatus4.Add(logValues[32]);
 									logVoltage4.Add(logValues[33]);
@@ -479,13 +480,13 @@ namespace UART_charger
 
 				try
 				{
-					// Rows are bounded by this slot's own list count, but logDeviceName and
-					// logTime are shared across slots. All lists receive one entry per accepted
+					// Rows are bounded by this slot's own list count, but logTime is shared
+					// across slots. All lists receive one entry per accepted
 					// line, so their counts match. Any exception stops the rest of this table
 					// silently.
 					for (int i = 0; i < logVoltage1.Count; i++)
 					{
-                        string[] row = { "1", logDeviceName[i], logProgram1[i], logStatus1[i], logVoltage1[i], logCurrent1[i], logLastChargingcapacity1[i], logLastDischargingcapacity1[i], logEnergy1[i], logTime[i] };
+                        string[] row = { "1", logProgramTime1[i], logProgram1[i], logStatus1[i], logVoltage1[i], logCurrent1[i], logLastChargingcapacity1[i], logLastDischargingcapacity1[i], logEnergy1[i], logTime[i] };
                         tableB1.Rows.Add(row);
 					}
 				}
@@ -495,7 +496,7 @@ namespace UART_charger
 				{
 					for (int i = 0; i < logVoltage2.Count; i++)
 					{
-                        string[] row = { "2", logDeviceName2[i], logProgram2[i], logStatus2[i], logVoltage2[i], logCurrent2[i], logLastChargingcapacity2[i], logLastDischargingcapacity2[i], logEnergy2[i], logTime[i] };
+                        string[] row = { "2", logProgramTime2[i], logProgram2[i], logStatus2[i], logVoltage2[i], logCurrent2[i], logLastChargingcapacity2[i], logLastDischargingcapacity2[i], logEnergy2[i], logTime[i] };
                         tableB2.Rows.Add(row);
 					}
 				}
@@ -505,7 +506,7 @@ namespace UART_charger
 				{
 					for (int i = 0; i < logVoltage3.Count; i++)
 					{
-                        string[] row = { "3", logDeviceName3[i], logProgram3[i], logStatus3[i], logVoltage3[i], logCurrent3[i], logLastChargingcapacity3[i], logLastDischargingcapacity3[i], logEnergy3[i], logTime[i] };
+                        string[] row = { "3", logProgramTime3[i], logProgram3[i], logStatus3[i], logVoltage3[i], logCurrent3[i], logLastChargingcapacity3[i], logLastDischargingcapacity3[i], logEnergy3[i], logTime[i] };
                         tableB3.Rows.Add(row);
 					}
 				}
@@ -515,7 +516,7 @@ namespace UART_charger
 				{
 					for (int i = 0; i < logVoltage4.Count; i++)
 					{
-                        string[] row = { "4", logDeviceName4[i], logProgram4[i], logStatus4[i], logVoltage4[i], logCurrent4[i], logLastChargingcapacity4[i], logLastDischargingcapacity4[i], logEnergy4[i], logTime[i] };
+                        string[] row = { "4", logProgramTime4[i], logProgram4[i], logStatus4[i], logVoltage4[i], logCurrent4[i], logLastChargingcapacity4[i], logLastDischargingcapacity4[i], logEnergy4[i], logTime[i] };
                         tableB4.Rows.Add(row);
 					}
 				}

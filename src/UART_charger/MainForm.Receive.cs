@@ -42,7 +42,7 @@ namespace UART_charger
             e.Graphics.DrawRectangle(Pens.White, e.CellBounds);
         }
 
-        public Communicator getCommunicatior()
+        public Communicator getCommunicator()
         {
             return myCommunicator;
         }

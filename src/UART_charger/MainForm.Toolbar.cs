@@ -17,7 +17,7 @@ namespace UART_charger
 {
     public partial class MainForm : Form
     {
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void loadLogfileButton_Click(object sender, EventArgs e)
         {
             loadLastLogFile();
         }
@@ -339,7 +339,7 @@ namespace UART_charger
                 tableLayoutPanel3.BackColor = Color.White;
                 tableLayoutPanel4.BackColor = Color.White;
                 this.BackColor = Color.White;
-                toolStripButton1.BackColor = ColorTranslator.FromHtml(backgroundGrey);
+                backgroundButton.BackColor = ColorTranslator.FromHtml(backgroundGrey);
                 fontColor = Color.Black;
                 // This is true when any one battery is enlarged, so every picture box then shows
                 // the minimize icon; with none enlarged they show maximize. The icon set (…2 or
@@ -430,7 +430,7 @@ namespace UART_charger
                 tableLayoutPanel3.BackColor = ColorTranslator.FromHtml(backgroundGrey);
                 tableLayoutPanel4.BackColor = ColorTranslator.FromHtml(backgroundGrey);
                 this.BackColor = ColorTranslator.FromHtml(backgroundGrey);
-                toolStripButton1.BackColor = Color.White;
+                backgroundButton.BackColor = Color.White;
                 fontColor = Color.White;
                 if (!(!B1isLarge && !B2isLarge && !B3isLarge) || B4isLarge)
                 {

@@ -160,7 +160,7 @@ namespace UART_charger {
 			// loggingRed must be an HTML colour string, such as "#ff4343" or a colour name. This
 			// call is outside the try block, so an invalid value here aborts the constructor.
 			loggingButton.BackColor = System.Drawing.ColorTranslator.FromHtml(loggingRed);
-			toolStripButton1.BackColor = System.Drawing.ColorTranslator.FromHtml(backgroundGrey);
+			backgroundButton.BackColor = System.Drawing.ColorTranslator.FromHtml(backgroundGrey);
 
 			programLabel1 = new System.Windows.Forms.Label() { Text = "-", Font = headerFontRegular, ForeColor = fontColor };
 			statusLabel1 = new System.Windows.Forms.Label() { Text = "-", Font = headerFontRegular, ForeColor = fontColor };
@@ -358,7 +358,7 @@ namespace UART_charger {
 			tableLayoutPanel4.BackColor = System.Drawing.Color.White;
 			this.BackColor = System.Drawing.Color.White;
 
-			toolStripButton1.BackColor = System.Drawing.ColorTranslator.FromHtml(backgroundGrey);
+			backgroundButton.BackColor = System.Drawing.ColorTranslator.FromHtml(backgroundGrey);
 
 			// Must come before the loops below, because they apply fontColor to every label in the
 			// four slot panels.

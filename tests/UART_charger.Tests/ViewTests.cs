@@ -103,15 +103,15 @@ namespace UART_charger.Tests
                 MainForm form = Ui.Open();
                 Color grey = ColorTranslator.FromHtml("#c1bfbf");
 
-                Click(form, "toolStripButton1");
+                Click(form, "backgroundButton");
 
                 Assert.Equal(grey, form.BackColor);
                 Assert.Equal(grey, Ui.Get<Panel>(form, "panel3").BackColor);
                 Assert.Equal(Color.White, Ui.Get<Label>(form, "statusLabel2").ForeColor);
-                Assert.Equal(Color.White, Ui.Get<ToolStripButton>(form, "toolStripButton1").BackColor);
+                Assert.Equal(Color.White, Ui.Get<ToolStripButton>(form, "backgroundButton").BackColor);
                 Assert.Same(Icon("maximize1"), Ui.Get<PictureBox>(form, "pictureBox4").Image);
 
-                Click(form, "toolStripButton1");
+                Click(form, "backgroundButton");
 
                 Assert.Equal(Color.White, form.BackColor);
                 Assert.Equal(Color.Black, Ui.Get<Label>(form, "statusLabel2").ForeColor);
