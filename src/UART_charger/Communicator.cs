@@ -66,18 +66,14 @@ namespace UART_charger
         /// </summary>
         public Communicator()
         {
-            string[] ports = SerialPort.GetPortNames();
-
             // The charger link runs at 19200 baud with 8 data bits, one stop bit and no parity.
             // openPort repeats these settings when it replaces the port, so change both places
             // together.
             currentPort = new SerialPort();
             currentPort.BaudRate = 19200;
             currentPort.DataBits = 8;
-            // Parsing a numeric string gives the member with that value: StopBits.One here and
-            // Parity.None below.
-            currentPort.StopBits = (StopBits)Enum.Parse(typeof(StopBits), "1");
-            currentPort.Parity = (Parity)Enum.Parse(typeof(Parity), "0");
+            currentPort.StopBits = StopBits.One;
+            currentPort.Parity = Parity.None;
             // ReadLine returns the text up to the two-character sequence LF then CR, without those
             // characters.
             currentPort.NewLine = "\n\r";
@@ -223,8 +219,8 @@ namespace UART_charger
                 currentPort = new SerialPort();
                 currentPort.BaudRate = 19200;
                 currentPort.DataBits = 8;
-                currentPort.StopBits = (StopBits)Enum.Parse(typeof(StopBits), "1");
-                currentPort.Parity = (Parity)Enum.Parse(typeof(Parity), "0");
+                currentPort.StopBits = StopBits.One;
+                currentPort.Parity = Parity.None;
                 currentPort.NewLine = "\n\r";
 
                 currentPort.PortName = port;
@@ -323,10 +319,8 @@ namespace UART_charger
                 System.Diagnostics.Trace.WriteLine("Try to get last received...");
 
                 // get the last message
-                DateTime before = DateTime.Now;
                 try
                 {
-                    DateTime now = DateTime.Now;
                     currentPort.NewLine = "\n\r";
                     string line = "empty";
                     try
@@ -353,8 +347,6 @@ namespace UART_charger
                         currentPort.DiscardInBuffer();
                     }
                     catch (Exception e) { }
-
-                    line = null;
                 }
                 catch (TimeoutException)
                 {
@@ -366,7 +358,7 @@ namespace UART_charger
 
                 // note: this waiting is not needed, as we set the receive timeout to three seconds. 
                 // we had to wait a moment as we got a timeout in the case we set 10ms.
-                await System.Threading.Tasks.TaskEx.Delay(1 * 1000);
+                await System.Threading.Tasks.TaskEx.Delay(1000);
             }
             while (this.receiveStatus != ReceiveStatus.stopping && loop == receiveLoops);
             receiveLoopGate.Release();

@@ -67,15 +67,12 @@ namespace UART_charger
             {
                 try
                 {
-                    string size = this.fontSizeMaximized;
-                    string style = this.fontStyle;
-
                     // If fontSizeMaximized is not an integer or fontStyle cannot be used, the
                     // exception goes to the catch below. Labels already updated in this loop are
                     // then overwritten by the fallback font.
                     for (int i = 0; i < headerLabels.Count; i++)
                     {
-                        headerLabels[i].Font = new System.Drawing.Font(style, int.Parse(size), FontStyle.Bold);
+                        headerLabels[i].Font = new System.Drawing.Font(fontStyle, int.Parse(fontSizeMaximized), FontStyle.Bold);
                     }
                 }
                 catch (Exception)
@@ -117,12 +114,9 @@ namespace UART_charger
                 // fontSize cannot be parsed.
                 try
                 {
-                    string size = this.fontSize;
-                    string style = this.fontStyle;
-
                     for (int i = 0; i < headerLabels.Count; i++)
                     {
-                        headerLabels[i].Font = new System.Drawing.Font(style, int.Parse(size), FontStyle.Bold);
+                        headerLabels[i].Font = new System.Drawing.Font(fontStyle, int.Parse(fontSize), FontStyle.Bold);
                     }
                 }
                 catch (Exception)
@@ -170,12 +164,9 @@ namespace UART_charger
             {
                 try
                 {
-                    string size = this.fontSizeMaximized;
-                    string style = this.fontStyle;
-
                     for (int i = 0; i < headerLabels.Count; i++)
                     {
-                        headerLabels[i].Font = new System.Drawing.Font(style, int.Parse(size), FontStyle.Bold);
+                        headerLabels[i].Font = new System.Drawing.Font(fontStyle, int.Parse(fontSizeMaximized), FontStyle.Bold);
                     }
                 }
                 catch (Exception)
@@ -212,12 +203,9 @@ namespace UART_charger
                 
                 try
                 {
-                    string size = this.fontSize;
-                    string style = this.fontStyle;
-
                     for (int i = 0; i < headerLabels.Count; i++)
                     {
-                        headerLabels[i].Font = new System.Drawing.Font(style, int.Parse(size), FontStyle.Bold);
+                        headerLabels[i].Font = new System.Drawing.Font(fontStyle, int.Parse(fontSize), FontStyle.Bold);
                     }
                 }
                 catch (Exception)
@@ -262,12 +250,9 @@ namespace UART_charger
             {
                 try
                 {
-                    string size = this.fontSizeMaximized;
-                    string style = this.fontStyle;
-
                     for (int i = 0; i < headerLabels.Count; i++)
                     {
-                        headerLabels[i].Font = new System.Drawing.Font(style, int.Parse(size), FontStyle.Bold);
+                        headerLabels[i].Font = new System.Drawing.Font(fontStyle, int.Parse(fontSizeMaximized), FontStyle.Bold);
                     }
                 }
                 catch (Exception)
@@ -300,12 +285,9 @@ namespace UART_charger
             {
                 try
                 {
-                    string size = this.fontSize;
-                    string style = this.fontStyle;
-
                     for (int i = 0; i < headerLabels.Count; i++)
                     {
-                        headerLabels[i].Font = new System.Drawing.Font(style, int.Parse(size), FontStyle.Bold);
+                        headerLabels[i].Font = new System.Drawing.Font(fontStyle, int.Parse(fontSize), FontStyle.Bold);
                     }
                 }
                 catch (Exception)
@@ -351,12 +333,9 @@ namespace UART_charger
             {
                 try
                 {
-                    string size = this.fontSizeMaximized;
-                    string style = this.fontStyle;
-
                     for (int i = 0; i < headerLabels.Count; i++)
                     {
-                        headerLabels[i].Font = new System.Drawing.Font(style, int.Parse(size), FontStyle.Bold);
+                        headerLabels[i].Font = new System.Drawing.Font(fontStyle, int.Parse(fontSizeMaximized), FontStyle.Bold);
                     }
                 }
                 catch (Exception)
@@ -389,12 +368,9 @@ namespace UART_charger
             {
                 try
                 {
-                    string size = this.fontSize;
-                    string style = this.fontStyle;
-
                     for (int i = 0; i < headerLabels.Count; i++)
                     {
-                        headerLabels[i].Font = new System.Drawing.Font(style, int.Parse(size), FontStyle.Bold);
+                        headerLabels[i].Font = new System.Drawing.Font(fontStyle, int.Parse(fontSize), FontStyle.Bold);
                     }
                 }
                 catch (Exception)

@@ -148,7 +148,7 @@ namespace UART_charger
             // A line holds 4 batteries times 11 fields, so 44 values; the text after the final ';'
             // is dropped by taking all but the last piece.
             char delimiter = ';';
-            string[] data = (comInput.Split(delimiter));
+            string[] data = comInput.Split(delimiter);
             data = data.Take(data.Count() - 1).ToArray();
 
             // Any other field count rejects the whole line with null, so callers must check for

@@ -24,7 +24,7 @@ namespace UART_charger
                 // Loading refuses to run while logging is on; after the message it simply returns.
                 if(loggingOn == true)
                 {
-                    DialogResult result = System.Windows.Forms.MessageBox.Show("Please stop the logging before opening a new file.", "Loggging is still active!", MessageBoxButtons.OK);
+                    System.Windows.Forms.MessageBox.Show("Please stop the logging before opening a new file.", "Loggging is still active!", MessageBoxButtons.OK);
                 }
                 else
                 {

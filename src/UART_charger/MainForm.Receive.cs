@@ -56,9 +56,7 @@ namespace UART_charger
             switch (e.status)
             {
                 case Communicator.ReceiveStatus.receivedMessage:
-                    DateTime timeBeforeParse = DateTime.Now;
                     parseCOMInput(e.message);
-                    TimeSpan parseTime = DateTime.Now - timeBeforeParse;
 
                     // An empty B1 voltage list means this is the first message since start or
                     // reset, so the UI is refreshed twice with a 100 ms pause between.
@@ -133,12 +131,12 @@ namespace UART_charger
 
             // Both Y axes of every chart are pinned to start at zero.
             B1Chart.AxisY[0].MinValue = 0;
-            B2Chart.AxisY[0].MinValue = 0; ;
+            B2Chart.AxisY[0].MinValue = 0;
             B3Chart.AxisY[0].MinValue = 0;
             B4Chart.AxisY[0].MinValue = 0;
 
             B1Chart.AxisY[1].MinValue = 0;
-            B2Chart.AxisY[1].MinValue = 0; ;
+            B2Chart.AxisY[1].MinValue = 0;
             B3Chart.AxisY[1].MinValue = 0;
             B4Chart.AxisY[1].MinValue = 0;
 

@@ -30,8 +30,6 @@ namespace UART_charger
 
             timerCall = DateTime.Now;
 
-            DateTime startDateTime = DateTime.Now;
-
             // While refreshUIActive is false the call returns at once, so no slot gets chart
             // points, labels, log lines or table rows.
             if (!refreshUIActive) { return; }
@@ -791,7 +789,7 @@ namespace UART_charger
 
                 //commit logging data, if we have any of the slots with new data
 
-                if (loggingOn && !((skipB1 && skipB2 != false && skipB3 != false) && skipB4)) 
+                if (loggingOn && !((skipB1 && skipB2 && skipB3) && skipB4)) 
                 {
                     
                     // A log line is written unless all four slots are skipped. The line holds the

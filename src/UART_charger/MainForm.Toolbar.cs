@@ -145,7 +145,6 @@ namespace UART_charger
             CoolPrintPreviewDialog printDlg = new CoolPrintPreviewDialog();
             printDlg.Document= printDocument;
             printDlg.Document.DefaultPageSettings.Landscape = true;
-            PageSettings x = new PageSettings();
             DialogResult result = printDlg.ShowDialog();
             // If the result is OK then print the document.
             if (result == DialogResult.OK)
@@ -164,7 +163,7 @@ namespace UART_charger
             Graphics myGraphics = this.CreateGraphics();
             Size s = this.Size;
 
-            // The bitmap takes the full form size, but the copy at line 161 covers the size less
+            // The bitmap takes the full form size, but the copy below covers the size less
             // the margins, so the rest of the bitmap stays blank. The copy starts at the form
             // location shifted by the start offsets, which crops away the window frame. The image of
             // the previous print is no longer needed.
@@ -190,7 +189,7 @@ namespace UART_charger
             // works on the axis opposite to its suffix.
             rect.Height = rect.Height - printAreaCutOffX;
             rect.Width = rect.Width - printAreaCutOffY;
-            rect.X = rect.X + printAreaStartX; ;
+            rect.X = rect.X + printAreaStartX;
             rect.Y = rect.Y + printAreaStartY;
 
 
@@ -367,8 +366,7 @@ namespace UART_charger
                 {
                     try
                     {
-                        Label l = (Label)item;
-                        l.ForeColor = fontColor;
+                        ((Label)item).ForeColor = fontColor;
                     }
                     catch(Exception ex)
                     {
@@ -379,8 +377,7 @@ namespace UART_charger
                 {
                     try
                     {
-                        Label l = (Label)item;
-                        l.ForeColor = fontColor;
+                        ((Label)item).ForeColor = fontColor;
                     }
                     catch (Exception ex)
                     {
@@ -391,8 +388,7 @@ namespace UART_charger
                 {
                     try
                     {
-                        Label l = (Label)item;
-                        l.ForeColor = fontColor;
+                        ((Label)item).ForeColor = fontColor;
                     }
                     catch (Exception ex)
                     {
@@ -403,8 +399,7 @@ namespace UART_charger
                 {
                     try
                     {
-                        Label l = (Label)item;
-                        l.ForeColor = fontColor;
+                        ((Label)item).ForeColor = fontColor;
                     }
                     catch (Exception ex)
                     {
@@ -453,8 +448,7 @@ namespace UART_charger
                 {
                     try
                     {
-                        Label l = (Label)item;
-                        l.ForeColor = fontColor;
+                        ((Label)item).ForeColor = fontColor;
                     }
                     catch (Exception ex)
                     {
@@ -465,8 +459,7 @@ namespace UART_charger
                 {
                     try
                     {
-                        Label l = (Label)item;
-                        l.ForeColor = fontColor;
+                        ((Label)item).ForeColor = fontColor;
                     }
                     catch (Exception ex)
                     {
@@ -477,8 +470,7 @@ namespace UART_charger
                 {
                     try
                     {
-                        Label l = (Label)item;
-                        l.ForeColor = fontColor;
+                        ((Label)item).ForeColor = fontColor;
                     }
                     catch (Exception ex)
                     {
@@ -489,8 +481,7 @@ namespace UART_charger
                 {
                     try
                     {
-                        Label l = (Label)item;
-                        l.ForeColor = fontColor;
+                        ((Label)item).ForeColor = fontColor;
                     }
                     catch (Exception ex)
                     {

@@ -58,13 +58,13 @@ namespace UART_charger {
 			try {
 				// Loads this assembly by its full retargetable name. The result is not kept. Any
 				// load failure is swallowed so the form still opens.
-				var sys = Assembly.Load("System, Version=2.0.5.0, Culture=neutral, PublicKeyToken=7cec85d7bea7798e, Retargetable=Yes");
+				Assembly.Load("System, Version=2.0.5.0, Culture=neutral, PublicKeyToken=7cec85d7bea7798e, Retargetable=Yes");
 			} catch (Exception) {
 				//do nothing
 			}
 			try {
 				// Same best-effort load as above, for System.Core. A failure here is ignored too.
-				var syscore = Assembly.Load("System.Core, Version=2.0.5.0, Culture=neutral, PublicKeyToken=7cec85d7bea7798e, Retargetable=Yes");
+				Assembly.Load("System.Core, Version=2.0.5.0, Culture=neutral, PublicKeyToken=7cec85d7bea7798e, Retargetable=Yes");
 			} catch (Exception) {
 				//do nothing
 			}
@@ -144,8 +144,8 @@ namespace UART_charger {
 				// fontSize must be a whole number. A value such as "8.5" makes int.Parse throw,
 				// and both header fonts then fall back to Arial 6. The string fontSizeMaximized is
 				// read here but is not parsed in this block.
-				headerFontRegular = new Font(fontStyle, (float)(int.Parse(fontSize)), FontStyle.Bold);
-				headerFontBold = new Font(fontStyle, (float)(int.Parse(fontSize)), FontStyle.Bold);
+				headerFontRegular = new Font(fontStyle, int.Parse(fontSize), FontStyle.Bold);
+				headerFontBold = new Font(fontStyle, int.Parse(fontSize), FontStyle.Bold);
 			} catch (Exception) {
 				// Fallback for any failure in the block above, whether the file is missing, the
 				// section is missing, a size is non-integer, or a font is rejected.
@@ -220,8 +220,7 @@ namespace UART_charger {
 			this.tableLayoutPanel1.Controls.Add(timeLabel1, 6, 0);
 			this.tableLayoutPanel1.Controls.Add(energyLabel1, 6, 1);
 
-			System.Windows.Forms.Label chargeKurzTemp1 = new System.Windows.Forms.Label() { Text = "Charge-Cap", Font = headerFontBold, ForeColor = fontColor, AutoSize = true, Margin = new System.Windows.Forms.Padding(0, 0, 0, 0) };
-			this.tableLayoutPanel1.Controls.Add(chargeKurzTemp1, 7, 0);
+			this.tableLayoutPanel1.Controls.Add(new System.Windows.Forms.Label() { Text = "Charge-Cap", Font = headerFontBold, ForeColor = fontColor, AutoSize = true, Margin = new System.Windows.Forms.Padding(0, 0, 0, 0) }, 7, 0);
 			this.tableLayoutPanel1.Controls.Add(new System.Windows.Forms.Label() { Text = "Discharge-Cap", Font = headerFontBold, ForeColor = fontColor, AutoSize = true, Margin = new System.Windows.Forms.Padding(0, 0, 0, 0) }, 7, 1);
 			this.tableLayoutPanel1.Controls.Add(chargeLabel1, 8, 0);
 			this.tableLayoutPanel1.Controls.Add(dischargeLabel1, 8, 1);
@@ -388,36 +387,28 @@ namespace UART_charger {
 			// fontColor. Non-Label controls fail the cast and are left unchanged.
 			foreach (Control c in tableLayoutPanel1.Controls) {
 				try {
-					System.Windows.Forms.Label currentLabelTemp = (Label)c;
-
-					currentLabelTemp.ForeColor = fontColor;
+					((Label)c).ForeColor = fontColor;
 				} catch (Exception) {
 					//do nothing
 				}
 			}
 			foreach (Control c in tableLayoutPanel2.Controls) {
 				try {
-					System.Windows.Forms.Label currentLabelTemp = (Label)c;
-
-					currentLabelTemp.ForeColor = fontColor;
+					((Label)c).ForeColor = fontColor;
 				} catch (Exception) {
 					//do nothing
 				}
 			}
 			foreach (Control c in tableLayoutPanel3.Controls) {
 				try {
-					System.Windows.Forms.Label currentLabelTemp = (Label)c;
-
-					currentLabelTemp.ForeColor = fontColor;
+					((Label)c).ForeColor = fontColor;
 				} catch (Exception) {
 					//do nothing
 				}
 			}
 			foreach (Control c in tableLayoutPanel4.Controls) {
 				try {
-					System.Windows.Forms.Label currentLabelTemp = (Label)c;
-
-					currentLabelTemp.ForeColor = fontColor;
+					((Label)c).ForeColor = fontColor;
 				} catch (Exception) {
 					//do nothing
 				}
